@@ -175,7 +175,7 @@ public class Creep : MonoBehaviour
             if(mSalud <= 0)
             {
                 mSalud = 0;
-                if (mEstate != EstadoCreep.Muriendo)
+                if (mEstate != EstadoCreep.Muriendo && mEstate != EstadoCreep.Muerto)
                 {
                     mEstate = EstadoCreep.Muriendo;
                     pAnimator.SetTrigger("State_Dyin");
