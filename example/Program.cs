@@ -122,11 +122,13 @@ public static class Host
                 line += " text " + text.text;
             if (slider != null)
                 line += " value " + slider.value;
-            if (animator != null && animator.triggers.Count > 0)
-                line += " trigger " + animator.triggers[animator.triggers.Count - 1];
             if (animator != null)
+            {
+                if (animator.triggers.Count > 0)
+                    line += " trigger " + animator.triggers[animator.triggers.Count - 1];
                 foreach (var pair in animator.bools)
                     line += " " + pair.Key + "=" + pair.Value;
+            }
             if (renderer != null && renderer.sprite != null)
                 line += " sprite " + renderer.sprite.name;
             Console.WriteLine(line);
