@@ -56,6 +56,7 @@ public static class Scenes
             path.mSprite = new Sprite[] { new Sprite { name = "path 0" }, new Sprite { name = "path 1" }, new Sprite { name = "path 2" } };
         }
         PlayerController player = Placed("Player", 3.5f, 2.5f, 0).AddComponent<PlayerController>();
+        player.speed = 2;
         player.gameObject.AddComponent<BoxCollider>();
         player.point = new GameObject("Point", false);
         player.point.AddComponent<PointController>();

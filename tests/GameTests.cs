@@ -249,6 +249,8 @@ public class GameTests
         Play("wait 1");
         Assert.Equal("State_Move", Triggers(slime)[0]);
         Assert.Equal(slime.targetPosition, GameManager.instancia.RePosition(slime.targetPosition));
+        Play("wait 5");
+        Assert.Equal(2, Triggers(slime).Count);
     }
 
     [Fact]
@@ -300,6 +302,8 @@ public class GameTests
         Assert.Null(Body("Point(Clone)"));
         Play("click 750 550", "rightclick 300 300", "rightclick 310 200");
         Assert.Equal(new Vector3(-0.9f, -1, 0), Engine.objects.Single(body => body.name == "Point(Clone)").transform.position);
+        Play("wait 3");
+        Assert.Equal(new Vector3(-0.9f, -1, 0), Body("Player").transform.position);
     }
 
     [Fact]

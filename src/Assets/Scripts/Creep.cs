@@ -295,6 +295,7 @@ public class Creep : MonoBehaviour
 
         if(tiempoIdle >= pacience )
         {
+            tiempoIdle = 0;
             DoRandomStuff();
         }
     }

@@ -39,6 +39,9 @@ public class PlayerController : MonoBehaviour
             
         }
 
+        if(movement)
+            transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
+
         if(movement && transform.position == target)
         {
             movement = !movement;
