@@ -6,7 +6,7 @@ public class GameManager : MonoBehaviour
 {
     public static GameManager instancia;
     int alimento, muertes, graduados;
-    float tmp;
+    float spawnTimer;
     PauseController pController;
 
     Creep hudCreep;
@@ -95,11 +95,11 @@ public class GameManager : MonoBehaviour
 
     void UpdateSpawner(float dt)
     {
-        tmp += dt;
+        spawnTimer += dt;
 
-        if(tmp >= SpawnDelay)
+        if(spawnTimer >= SpawnDelay)
         {
-            tmp -= SpawnDelay;
+            spawnTimer -= SpawnDelay;
             SpawnNewCreep(Random.Range(0,3));
         }
     }
@@ -186,7 +186,7 @@ public class GameManager : MonoBehaviour
             HUD_Hunger.value = hudCreep.GetHambre();
             HUD_Energy.value = hudCreep.GetEnergia();
             
-            HUD_dias.text = ((int) (hudCreep.GetNumberDays()/10)).ToString();
+            HUD_dias.text = (hudCreep.GetNumberDays()/10).ToString();
         }
         else
         {
