@@ -38,7 +38,7 @@ public class PauseController : MonoBehaviour
                     FinalOut();
                 }
                 else if(pause)
-                    Resumen();
+                    Resume();
                 else
                     Pause();
             }
@@ -59,11 +59,11 @@ public class PauseController : MonoBehaviour
         GetSfx();
 
         startAnim.SetTrigger("start");
-        StartCoroutine(WaitForStarPanel());
+        StartCoroutine(WaitForStartPanel());
         
     }
 
-    void Resumen()
+    void Resume()
     {
         GetSfx();
         PausePanel.SetActive(false);
@@ -95,7 +95,7 @@ public class PauseController : MonoBehaviour
         StartCoroutine(WaitForChange("Menu"));
     }
 
-    IEnumerator WaitForStarPanel()
+    IEnumerator WaitForStartPanel()
     {
         yield return new WaitForSecondsRealtime(1);
         start = false;
