@@ -20,13 +20,13 @@ public class HudController : MonoBehaviour
 
     public void PaneCredits(bool flag)
     {   
-        GetMusic();
+        GetSfx();
         PanelCredits.SetActive(flag);
     }
     
     public void ChangeScene(string scene)
     {   
-        GetMusic();
+        GetSfx();
         pAnim.SetActive(false);
         panelAnim.SetTrigger("out"); 
         StartCoroutine(WaitForChange(scene)); 
@@ -35,7 +35,7 @@ public class HudController : MonoBehaviour
 
     public void ExitGame()
     {
-        GetMusic();
+        GetSfx();
         pAnim.SetActive(false);
         panelAnim.SetTrigger("out");
         StartCoroutine(WaitForExit()); 
@@ -55,7 +55,7 @@ public class HudController : MonoBehaviour
 
     }
 
-    void GetMusic()
+    void GetSfx()
     {
         MusicManager.mInstance.SetSfx(0);
     }
