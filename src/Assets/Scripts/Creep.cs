@@ -11,7 +11,7 @@ public class Creep : MonoBehaviour
     public Vector3 mDirection;
     
     public TipoCreep mType;
-    EstadoCreep mEstate;
+    EstadoCreep mState;
     AnimacionCreep mAnimation;
     
     float mSalud;
@@ -41,7 +41,7 @@ public class Creep : MonoBehaviour
 
     void Awake()
     {
-        mEstate = EstadoCreep.Idle;
+        mState = EstadoCreep.Idle;
 
         mAnimation = AnimacionCreep.Idle; 
 
@@ -116,7 +116,7 @@ public class Creep : MonoBehaviour
     {
         interacting = true;
 
-        if (mEstate != EstadoCreep.Durmiendo && mEstate != EstadoCreep.Muriendo)
+        if (mState != EstadoCreep.Durmiendo && mState != EstadoCreep.Muriendo)
         {
             MoveMySelf(target);
         }   
@@ -127,7 +127,7 @@ public class Creep : MonoBehaviour
         targetPosition = target;
         mDirection = (targetPosition - mPosition).normalized;
         Debug.Log(mDirection); 
-        mEstate = EstadoCreep.Moviendo;
+        mState = EstadoCreep.Moviendo;
         pAnimator.SetTrigger("State_Move");
         mAnimation = AnimacionCreep.Moviendo;   
 
@@ -149,7 +149,7 @@ public class Creep : MonoBehaviour
     
     public void Descanzar()
     {
-        mEstate = EstadoCreep.Durmiendo;
+        mState = EstadoCreep.Durmiendo;
         interacting = true;   
     }
    
@@ -175,9 +175,9 @@ public class Creep : MonoBehaviour
             if(mSalud <= 0)
             {
                 mSalud = 0;
-                if (mEstate != EstadoCreep.Muriendo && mEstate != EstadoCreep.Muerto)
+                if (mState != EstadoCreep.Muriendo && mState != EstadoCreep.Muerto)
                 {
-                    mEstate = EstadoCreep.Muriendo;
+                    mState = EstadoCreep.Muriendo;
                     pAnimator.SetTrigger("State_Dyin");
                 }
             }
@@ -194,9 +194,9 @@ public class Creep : MonoBehaviour
         if (mSalud <= HumbralDeSalud)
         {
             mSalud = 0;
-            if (mEstate != EstadoCreep.Muriendo && mEstate != EstadoCreep.Muerto)
+            if (mState != EstadoCreep.Muriendo && mState != EstadoCreep.Muerto)
                 {
-                    mEstate = EstadoCreep.Muriendo;
+                    mState = EstadoCreep.Muriendo;
                     pAnimator.SetTrigger("State_Dyin");
                     MusicManager.mInstance.SetSfx(4);
                 }
@@ -212,7 +212,7 @@ public class Creep : MonoBehaviour
         if (mEnergia >= 100f)
         {
             mEnergia = 100;
-            mEstate = EstadoCreep.Idle;
+            mState = EstadoCreep.Idle;
         }
 
         if (mSalud >= 100f)
@@ -223,7 +223,7 @@ public class Creep : MonoBehaviour
 
     void ActualizaMaquinaDeEstados(float dt)
     {
-        switch(mEstate)
+        switch(mState)
         {
             case EstadoCreep.Idle:
                 Waiting(Time.deltaTime);
@@ -236,7 +236,7 @@ public class Creep : MonoBehaviour
                 if((mPosition - targetPosition).magnitude <= 0.025f)
                 {
                     mPosition = targetPosition;
-                    mEstate = EstadoCreep.Idle;
+                    mState = EstadoCreep.Idle;
                     pAnimator.SetTrigger("State_Idle");
                     mAnimation = AnimacionCreep.Idle;   
                 }
@@ -252,14 +252,14 @@ public class Creep : MonoBehaviour
 
                 if (DyingDelay <= 0)
                 {
-                    mEstate = EstadoCreep.Muerto;
+                    mState = EstadoCreep.Muerto;
                     MusicManager.mInstance.SetSfx(1);
                 }
                 break;    
 
             case EstadoCreep.Muerto:
                 GameManager.instancia.RemoveCreep(this);
-                Debug.Log(mEstate);
+                Debug.Log(mState);
                 Destroy(gameObject);
                 break;
         }     

@@ -21,10 +21,10 @@ public class PlayerController : MonoBehaviour
     void Update()
     {
         if(select)
-            Movemente();
+            Movement();
     }
 
-    public void Movemente()
+    public void Movement()
     {
         if(Input.GetMouseButtonDown(1))
         {   
