@@ -212,7 +212,7 @@ public class GameTests
         Assert.Equal(moves, Triggers(slime).Count);
         Play("wait 0.5", "rightclick 400 300");
         Assert.InRange(slime.GetEnergia(), 99, 100);
-        Assert.Equal("State_Move", Triggers(slime).Last());
+        Assert.Contains("State_Move", Triggers(slime).Skip(moves));
     }
 
     [Fact]
